@@ -19,7 +19,7 @@ public class TurnLeftTutorial : MonoBehaviour {
 	bool canSwipeLeft;
 
 	void Awake() {
-		controlsCamera = GameObject.Find("ControlsCamera").camera;
+		controlsCamera = GameObject.Find("ControlsCamera").GetComponent<Camera> ();
 	}
 
 	/// <summary>

@@ -24,7 +24,7 @@ public class TurnRightTutorial : MonoBehaviour {
 	{
 		// Looked up once by name; the object must be named exactly "Player" at Awake.
 		player = GameObject.Find("Player");
-		controlsCamera = GameObject.Find("ControlsCamera").camera;
+		controlsCamera = GameObject.Find("ControlsCamera").GetComponent<Camera> ();
 	}
 
 	void OnTriggerEnter(Collider coll)

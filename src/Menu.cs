@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a menu panel for MenuManager.CloseMenu.
+/// </summary>
+public class Menu : MonoBehaviour {
+}
