@@ -61,12 +61,12 @@ public static class Scenes {
 
 		Box ("Ground", null, new Vector3 (0.0f, -1.0f, 500.0f), new Vector3 (20.0f, 2.0f, 1000.0f), false);
 		if (tutorial) {
-			Box ("TurnLeftTutorial", null, new Vector3 (0.0f, 0.0f, 10.0f), new Vector3 (20.0f, 20.0f, 1.0f), true).AddComponent<TurnLeftTutorial> ();
-			Box ("TurnRightTutorial", null, new Vector3 (0.0f, 0.0f, 20.0f), new Vector3 (20.0f, 20.0f, 1.0f), true).AddComponent<TurnRightTutorial> ();
-			Box ("JumpTutorial", null, new Vector3 (0.0f, 0.0f, 30.0f), new Vector3 (20.0f, 20.0f, 1.0f), true).AddComponent<JumpTutorial> ();
-			Box ("SlideTutorial", null, new Vector3 (0.0f, 0.0f, 40.0f), new Vector3 (20.0f, 20.0f, 1.0f), true).AddComponent<SlideTutorial> ();
-			Box ("DoubleCoinsTutorial", null, new Vector3 (0.0f, 0.0f, 50.0f), new Vector3 (20.0f, 20.0f, 1.0f), true).AddComponent<DoubleCoinsTutorial> ();
-			Box ("EndTutorial", null, new Vector3 (0.0f, 0.0f, 60.0f), new Vector3 (20.0f, 20.0f, 1.0f), true).AddComponent<EndTutorial> ();
+			Trigger<TurnLeftTutorial> (10.0f);
+			Trigger<TurnRightTutorial> (20.0f);
+			Trigger<JumpTutorial> (30.0f);
+			Trigger<SlideTutorial> (40.0f);
+			Trigger<DoubleCoinsTutorial> (50.0f);
+			Trigger<EndTutorial> (60.0f);
 		}
 		GameObject coin = new GameObject ("Coin");
 		coin.transform.position = new Vector3 (0.0f, 1.0f, 70.0f);
@@ -143,6 +143,11 @@ public static class Scenes {
 		GameObject hidden = new GameObject (name);
 		hidden.SetActive (false);
 		return hidden;
+	}
+
+	private static void Trigger<T> (float z) where T : MonoBehaviour, new ()
+	{
+		Box (typeof (T).Name, null, new Vector3 (0.0f, 0.0f, z), new Vector3 (20.0f, 20.0f, 1.0f), true).AddComponent<T> ();
 	}
 
 	private static GameObject Box (string name, GameObject parent, Vector3 position, Vector3 size, bool trigger)
