@@ -59,7 +59,7 @@ public class PhoneSpecificationCheck : MonoBehaviour {
 		{
 			StartCoroutine (ChangeResolutionToLower());
 		} else {
-			StartCoroutine(ChangeResolutionToLoverIfFullHD());
+			StartCoroutine(ChangeResolutionToLowerIfFullHD());
 		}
 	}
 
@@ -67,7 +67,7 @@ public class PhoneSpecificationCheck : MonoBehaviour {
 	/// On fast phones, only 9:16-like screens (aspect 0.5–0.572, e.g. 1080/1920 = 0.5625) wider
 	/// than 1000 px drop to 720x1280.
 	/// </summary>
-	private IEnumerator ChangeResolutionToLoverIfFullHD ()
+	private IEnumerator ChangeResolutionToLowerIfFullHD ()
 	{
 		if (Camera.main.aspect > 0.5f && Camera.main.aspect < 0.572f) 
 		{
