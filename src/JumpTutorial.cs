@@ -64,7 +64,7 @@ public class JumpTutorial : MonoBehaviour {
 			float gestureDist = (controlsCamera.ScreenToWorldPoint(Input.mousePosition) - fingerStartPos).magnitude;
 			if (gestureTime < maxSwipeTime && gestureDist > minSwipeDist && LevelManager.gameStarted && !player.GetComponent<PlayerControlls>().dead)
 			{
-				Vector2 direction = (Vector2)(controlsCamera.ScreenToWorldPoint (Input.mousePosition) - fingerStartPos);
+				Vector2 direction = controlsCamera.ScreenToWorldPoint (Input.mousePosition) - fingerStartPos;
 				Vector2 swipeType = Vector2.zero;
 				
 				if(Mathf.Abs(direction.x) > Mathf.Abs(direction.y)) 

@@ -250,7 +250,7 @@ public class PlayerControlls : MonoBehaviour {
 			// the same touch.
 			if (gestureTime < maxSwipeTime && gestureDist > minSwipeDist && LevelManager.gameStarted && !dead)
 			{
-				Vector2 direction = (Vector2)(controlsCamera.ScreenToWorldPoint (Input.mousePosition) - fingerStartPos);
+				Vector2 direction = controlsCamera.ScreenToWorldPoint (Input.mousePosition) - fingerStartPos;
 				Vector2 swipeType = Vector2.zero;
 
 				// A tie between x and y counts as vertical.
