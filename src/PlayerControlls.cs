@@ -161,10 +161,9 @@ public class PlayerControlls : MonoBehaviour {
 			xPosition = lanesDistance;
 		}
 
-		float temp = Mathf.Lerp (transform.position.x, xPosition, smooth*Time.deltaTime);
-		Vector3 tempVector = transform.position;
-		tempVector.x = temp;
-		transform.position = tempVector;
+		Vector3 position = transform.position;
+		position.x = Mathf.Lerp (transform.position.x, xPosition, smooth*Time.deltaTime);
+		transform.position = position;
 
 		if (currentLane == -1) 
 		{
