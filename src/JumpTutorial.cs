@@ -41,8 +41,8 @@ public class JumpTutorial : MonoBehaviour {
 
 			LevelManager.tutorialOpened = true;
 
-			// Only the game's own timescale is zeroed. Time.timeScale stays as it is, so Time.time
-			// in the swipe check keeps advancing.
+			// Only the game's own timescale is zeroed. The swipe check times the gesture in
+			// unscaled time, which keeps advancing when Time.timeScale eases to a stop.
 			LevelManager.timescale = 0.0f;
 
 			canJump = true;
@@ -54,13 +54,13 @@ public class JumpTutorial : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0))
 		{
 			isSwipe = true;
-			fingerStartTime = Time.time;
+			fingerStartTime = Time.unscaledTime;
 			fingerStartPos = controlsCamera.ScreenToWorldPoint(Input.mousePosition);
 		}
 
 		if (Input.GetMouseButton (0) && isSwipe && canJump)
 		{		
-			float gestureTime = Time.time - fingerStartTime;
+			float gestureTime = Time.unscaledTime - fingerStartTime;
 			float gestureDist = (controlsCamera.ScreenToWorldPoint(Input.mousePosition) - fingerStartPos).magnitude;
 			if (gestureTime < maxSwipeTime && gestureDist > minSwipeDist && LevelManager.gameStarted && !player.GetComponent<PlayerControlls>().dead)
 			{

@@ -36,8 +36,8 @@ public class SlideTutorial : MonoBehaviour {
 			LevelManager.levelManager.tutorialTextShade.text = "Swipe down to slide";
 			LevelManager.tutorialOpened = true;
 			
-			// Only the game's own timescale is zeroed, so Time.time keeps advancing for swipe
-			// timing.
+			// Only the game's own timescale is zeroed. Swipe timing uses unscaled time, which keeps
+			// advancing when Time.timeScale eases to a stop.
 			LevelManager.timescale = 0.0f;
 			
 			canSlide = true;
@@ -49,13 +49,13 @@ public class SlideTutorial : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0))
 		{
 			isSwipe = true;
-			fingerStartTime = Time.time;
+			fingerStartTime = Time.unscaledTime;
 			fingerStartPos = controlsCamera.ScreenToWorldPoint(Input.mousePosition);
 		}
 		
 		if (Input.GetMouseButton (0) && isSwipe && canSlide)
 		{		
-			float gestureTime = Time.time - fingerStartTime;
+			float gestureTime = Time.unscaledTime - fingerStartTime;
 			float gestureDist = (controlsCamera.ScreenToWorldPoint(Input.mousePosition) - fingerStartPos).magnitude;
 			if (gestureTime < maxSwipeTime && gestureDist > minSwipeDist && LevelManager.gameStarted && !player.GetComponent<PlayerControlls>().dead)
 			{

@@ -46,7 +46,7 @@ public class TurnLeftTutorial : MonoBehaviour {
 		if (Input.GetMouseButtonDown (0))
 		{
 			isSwipe = true;
-			fingerStartTime = Time.time;
+			fingerStartTime = Time.unscaledTime;
 			fingerStartPos = controlsCamera.ScreenToWorldPoint(Input.mousePosition);
 		}
 
@@ -54,7 +54,7 @@ public class TurnLeftTutorial : MonoBehaviour {
 		// swipe, so ordinary swipes elsewhere do nothing here.
 		if (Input.GetMouseButton (0) && isSwipe && canSwipeLeft)
 		{
-			float gestureTime = Time.time - fingerStartTime;
+			float gestureTime = Time.unscaledTime - fingerStartTime;
 			float gestureDist = (controlsCamera.ScreenToWorldPoint(Input.mousePosition) - fingerStartPos).magnitude;
             
 			// Distances are in ControlsCamera world units, not pixels: the swipe must exceed 0.5

@@ -49,7 +49,7 @@ public class TurnRightTutorial : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0))
 		{
 			isSwipe = true;
-			fingerStartTime = Time.time;
+			fingerStartTime = Time.unscaledTime;
 			fingerStartPos = controlsCamera.ScreenToWorldPoint(Input.mousePosition);
 		}
 
@@ -57,7 +57,7 @@ public class TurnRightTutorial : MonoBehaviour {
 		// threshold abandons the gesture.
 		if (Input.GetMouseButton(0) && isSwipe && canSwipeRight)
 		{
-			float gestureTime = Time.time - fingerStartTime;
+			float gestureTime = Time.unscaledTime - fingerStartTime;
 			float gestureDist = (controlsCamera.ScreenToWorldPoint(Input.mousePosition) - fingerStartPos).magnitude;
 			
 			// A dead player or an unstarted game blocks the swipe, leaving play paused.

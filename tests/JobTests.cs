@@ -182,6 +182,8 @@ public class JobTests : IDisposable {
 		Engine.Swipe (200.0f, 0.0f);
 		Assert.Equal (0, player.currentLane);
 		Assert.Equal (0.0f, Time.timeScale);
+		Engine.Swipe (-200.0f, 0.0f, 4.0f);
+		Assert.Equal (0, player.currentLane);
 		Engine.Swipe (-200.0f, 0.0f);
 		Assert.Equal (-1, player.currentLane);
 		Assert.Equal (1.0f, Time.timeScale);
@@ -195,6 +197,8 @@ public class JobTests : IDisposable {
 		PlayerControlls player = Reach (20.0f);
 		Assert.Equal ("Swipe right to change side", Level.tutorialTextShade.text);
 		Assert.Equal (0.0f, Time.timeScale);
+		Engine.Swipe (200.0f, 0.0f, 4.0f);
+		Assert.Equal (0, player.currentLane);
 		Engine.Swipe (200.0f, 0.0f);
 		Assert.Equal (1, player.currentLane);
 		Assert.Equal (1.0f, Time.timeScale);
@@ -207,6 +211,8 @@ public class JobTests : IDisposable {
 		PlayerControlls player = Reach (30.0f);
 		Assert.Equal ("Swipe up to jump", Level.tutorialText.text);
 		Assert.Equal (0.0f, Time.timeScale);
+		Engine.Swipe (0.0f, 200.0f, 4.0f);
+		Assert.Equal ("Swipe up to jump", Level.tutorialText.text);
 		Engine.Swipe (0.0f, 200.0f);
 		Assert.InRange (Body.velocity.y, 20.0f, 24.0f);
 		Assert.True (player.jumpSound.isPlaying);
@@ -222,6 +228,8 @@ public class JobTests : IDisposable {
 	public void TheSlideTutorialSlidesOnADownSwipeOnce ()
 	{
 		PlayerControlls player = Reach (40.0f);
+		Assert.Equal ("Swipe down to slide", Level.tutorialText.text);
+		Engine.Swipe (0.0f, -200.0f, 4.0f);
 		Assert.Equal ("Swipe down to slide", Level.tutorialText.text);
 		Engine.Swipe (0.0f, -200.0f);
 		Assert.True (player.slidingCollider.activeSelf);

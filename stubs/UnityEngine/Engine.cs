@@ -30,6 +30,7 @@ namespace UnityEngine {
 		{
 			scenes[name] = build;
 			Time.time = 0.0f;
+			Time.unscaledTime = 0.0f;
 			Time.timeScale = 1.0f;
 			fixedTime = 0.0f;
 			Load (name);
@@ -47,6 +48,7 @@ namespace UnityEngine {
 		{
 			float delta = frameLength * Time.timeScale;
 			Time.time += delta;
+			Time.unscaledTime += frameLength;
 			foreach (MonoBehaviour b in All<MonoBehaviour> ()) {
 				if (!b.started) {
 					Wake (b);
@@ -95,13 +97,16 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// A finger put down at the screen's centre, moved dx, dy pixels in the next frame and lifted
-		/// in the one after.
+		/// A finger put down at the screen's centre, moved dx, dy pixels evenly over the next frames
+		/// of seconds (one frame for 0) and lifted in the one after.
 		/// </summary>
-		public static void Swipe (float dx, float dy)
+		public static void Swipe (float dx, float dy, float seconds = 0.0f)
 		{
+			int frames = Math.Max (1, (int)Math.Round (seconds / frameLength));
 			Touch (true, true, false, 0.0f, 0.0f);
-			Touch (false, true, false, dx, dy);
+			for (int i = 1; i <= frames; i++) {
+				Touch (false, true, false, dx * i / frames, dy * i / frames);
+			}
 			Touch (false, false, true, dx, dy);
 		}
 

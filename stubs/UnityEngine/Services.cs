@@ -10,6 +10,7 @@ namespace UnityEngine {
 	public static class Time {
 
 		public static float time;
+		public static float unscaledTime;
 		public static float deltaTime;
 		public static float timeScale = 1.0f;
 		internal static float levelStart;
